@@ -1,9 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Same eye and timer logic as GameManagerScript, with a fixed 30 s limit, seconds-only display and
-/// an empty KillPlayer.
+/// Same eye and timer logic as GameManagerScript, with a fixed 30 s limit and seconds-only display;
+/// KillPlayer counts the death and reloads the scene.
 /// </summary>
 public class GameTimerScript : MonoBehaviour
 {
@@ -41,7 +42,7 @@ public class GameTimerScript : MonoBehaviour
         // Example: 12.3 s elapsed shows "17.70".
         timerText.text = (levelTimeLimit - elapsedTime).ToString("00.00");
 
-        // Once the limit passes this runs every frame, replacing the countdown with "0.00".
+        // Once the limit passes the countdown shows "0.00" and the reload starts it again.
         if (elapsedTime >= levelTimeLimit)
         {
             timerText.text = "0.00";
@@ -116,5 +117,7 @@ public class GameTimerScript : MonoBehaviour
 
     public void KillPlayer()
     {
+        Global.numOfDeaths++;
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 }
