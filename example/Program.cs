@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 public static class Program
 {
     public const float FrameLength = 0.02f;
-    public static GameObject manager, player, mainCamera, axe, plate, trapA, trapB, ghost, spawner, floorSwitch, flyTrap, gate, leftSound, rightSound;
+    public static GameObject manager, player, mainCamera, axe, plate, trapA, trapB, ghost, floorSwitch, flyTrap, gate, leftSound, rightSound;
     public static Slider healthbar;
 
     public static void Main(string[] args)
@@ -151,8 +151,7 @@ public static class Program
         patrol.maxPointOnAxis = New("maxPoint", 2, 0, 20);
         GameObject enemy = new GameObject("enemy", false);
         enemy.AddComponent<KillObject>();
-        spawner = New("spawner", 5, 0, 0);
-        spawner.AddComponent<EnemySpawner>().enemy = enemy;
+        New("spawner", 5, 0, 0).AddComponent<EnemySpawner>().enemy = enemy;
         floorSwitch = New("switch");
         floorSwitch.AddComponent<FloorTriggerSwitch>();
         flyTrap = New("flytrap");

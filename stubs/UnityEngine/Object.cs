@@ -169,7 +169,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.LoadPending();
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            List<MonoBehaviour> scripts = GameObject.scene.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            List<MonoBehaviour> scripts = Object.FindObjectsOfType<MonoBehaviour>().ToList();
             foreach (MonoBehaviour script in scripts.Where(script => !script.awoken))
             {
                 script.awoken = true;
