@@ -56,7 +56,7 @@ public static class Program
             case "press":
                 KeyCode key = Enum.Parse<KeyCode>(word[1]);
                 Input.keysHeld.Add(key);
-                Engine.RunFrame(FrameLength);
+                Do("wait " + (word.Length > 2 ? word[2] : FrameLength));
                 Input.keysHeld.Remove(key);
                 Engine.RunFrame(FrameLength);
                 break;
