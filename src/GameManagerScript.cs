@@ -88,7 +88,7 @@ public class GameManagerScript : MonoBehaviour
 
         // R and Q are read even after success; the count is -1 then, so the reload restarts at
         // zero.
-        if (Input.GetKey(KeyCode.R))
+        if (Input.GetKeyDown(KeyCode.R))
         {
             KillPlayer();
         }

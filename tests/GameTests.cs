@@ -75,8 +75,10 @@ public class GameTests
         Program.Do("press R");
         Assert.Equal(1, Global.numOfDeaths);
         Assert.Equal("Deaths: 1", Manager.deathsText.text);
+        Program.Do("press R 0.1");
+        Assert.Equal("Deaths: 2", Manager.deathsText.text);
         Program.Do("press Q");
-        Assert.Equal("Deaths: 1", Manager.deathsText.text);
+        Assert.Equal("Deaths: 2", Manager.deathsText.text);
 
         Open("main");
         Program.Do("press Q");

@@ -186,6 +186,7 @@ namespace UnityEngine
                 Object.timedDestroys.Remove(due);
                 Object.Destroy(due.target);
             }
+            Input.keysBefore = new HashSet<KeyCode>(Input.keysHeld);
         }
     }
 }

@@ -75,6 +75,11 @@ namespace UnityEngine
         // The keys that the host holds down.
         public static readonly HashSet<KeyCode> keysHeld = new();
 
+        // The keys that were held at the end of the last frame.
+        internal static HashSet<KeyCode> keysBefore = new();
+
         public static bool GetKey(KeyCode key) => keysHeld.Contains(key);
+
+        public static bool GetKeyDown(KeyCode key) => keysHeld.Contains(key) && !keysBefore.Contains(key);
     }
 }
